@@ -1,0 +1,25 @@
+using Renci.SshNet;
+
+namespace Downloader.Views.Ssh
+{
+    public class ExecuteCommand
+    {
+        /// <summary>
+        /// Returns the command's output, or a "[!] Failed!" text on any exception. Callers get a
+        /// string either way, never an exception.
+        /// </summary>
+        public static string Command(SshClient client, string command)
+        {
+            try
+            {
+                SshCommand cmd = client.CreateCommand(command);
+                string result = cmd.Execute();
+                return result;
+            }
+            catch
+            {
+                return "[!] Failed! can not execute " + command;
+            }
+        }
+    }
+}
