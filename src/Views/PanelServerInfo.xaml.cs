@@ -82,6 +82,7 @@ namespace Downloader.Views
         private void BtnClear_OnClick(object sender, RoutedEventArgs e)
         {
             RtxDocument.Document.Blocks.Clear();
+            logLineCount = 0;
         }
 
     }
