@@ -84,6 +84,7 @@ namespace Downloader.ViewModels
             if (_sftp != null && _sftp.IsConnected)
             {
                 _sftp.Disconnect();
+                _sftp.Dispose();
                 _sftp = null;
                 BtnText = "连接";
                 Growl.Warning("已断开连接!", "");
@@ -97,6 +98,7 @@ namespace Downloader.ViewModels
                 return;
             }
             var auth = new PasswordAuthentication();
+            _sftp?.Dispose();
             _sftp = auth.Sftp(Ip, Port, Username, Password);
 
             if (_sftp == null || !_sftp.IsConnected)
@@ -137,15 +139,13 @@ namespace Downloader.ViewModels
 
         void DoTask(object command)
         {
-            // _isActionDo rejects a second run while one is active. Every early return clears it,
-            // and so does the end of the loop.
-            if (_isActionDo)
+            // _isActionDo rejects a second run while one is active; it is checked and set in one
+            // step. Every early return clears it, and so does the end of the loop.
+            if (Interlocked.Exchange(ref _isActionDo, true))
             {
                 Growl.Error("操作正在进行", "");
                 return;
             }
-
-            _isActionDo = true;
 
             if (_sftp == null || !_sftp.IsConnected)
             {
@@ -180,7 +180,9 @@ namespace Downloader.ViewModels
                 // gives "data.csv", and a trailing '/' gives an empty name.
                 int lastIndex = item.LastIndexOf('/');
                 string fileName = item.Substring(lastIndex + 1);
-                string localPath = SaveFile(fileName);
+                // The dialog needs the UI thread; this loop runs on a thread pool thread.
+                string localPath = "";
+                Execute.OnUiThread(() => localPath = SaveFile(fileName));
 
                 // A cancelled dialog returns "", which skips this item.
                 if (localPath == null || localPath=="")
@@ -191,18 +193,15 @@ namespace Downloader.ViewModels
                 try
                 {
                     // File.Create truncates any existing file at the chosen path.
-                    FileStream fileStream = File.Create(localPath);
+                    using FileStream fileStream = File.Create(localPath);
                     _sftp.DownloadFile(item, fileStream);
                     fileStream.Close();
+                    DateTime end = DateTime.Now;
+                    Notify("下载 [" + item + "] 已完成! 耗时："+end.Subtract(start).TotalSeconds.ToString(CultureInfo.InvariantCulture)+"S", "success");
                 }
                 catch (Exception e)
                 {
                     Notify("下载 [" + item + "] 时发生错误: " + e.Message, "error");
-                }
-                finally
-                {
-                    DateTime end = DateTime.Now;
-                    Notify("下载 [" + item + "] 已完成! 耗时："+end.Subtract(start).TotalSeconds.ToString(CultureInfo.InvariantCulture)+"S", "success");
                 }
             }
             _isActionDo = false;

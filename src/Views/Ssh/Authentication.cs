@@ -18,6 +18,7 @@ namespace Downloader.Views.Ssh
             }
             catch
             {
+                ssh.Dispose();
                 return null;
             }
         }
@@ -31,6 +32,7 @@ namespace Downloader.Views.Ssh
             }
             catch
             {
+                sftp.Dispose();
                 return null;
             }
         }

@@ -12,7 +12,7 @@ namespace Downloader.Views.Ssh
         {
             try
             {
-                SshCommand cmd = client.CreateCommand(command);
+                using SshCommand cmd = client.CreateCommand(command);
                 string result = cmd.Execute();
                 return result;
             }

@@ -14,7 +14,7 @@ namespace Downloader.Views.Ssh
         {
             var auth = new Authentication();
 
-            FileStream fileStream = new FileStream(key, FileMode.Open, FileAccess.Read);
+            using FileStream fileStream = new FileStream(key, FileMode.Open, FileAccess.Read);
             PrivateKeyFile keyFile = new PrivateKeyFile(fileStream);
             PrivateKeyAuthenticationMethod method = new PrivateKeyAuthenticationMethod(username, new PrivateKeyFile[] { keyFile });
             ConnectionInfo connectionInfo = new ConnectionInfo(host, port, username, new AuthenticationMethod[] { method });
@@ -29,7 +29,7 @@ namespace Downloader.Views.Ssh
         {
             var auth = new Authentication();
 
-            FileStream fileStream = new FileStream(key, FileMode.Open, FileAccess.Read);
+            using FileStream fileStream = new FileStream(key, FileMode.Open, FileAccess.Read);
             PrivateKeyFile keyFile = new PrivateKeyFile(fileStream);
             PrivateKeyAuthenticationMethod method = new PrivateKeyAuthenticationMethod(username, new PrivateKeyFile[] { keyFile });
             ConnectionInfo connectionInfo = new ConnectionInfo(host, port, username, new AuthenticationMethod[] { method });
