@@ -46,13 +46,8 @@ namespace Downloader
             {
                 UpdateSkin(GlobalData.Config.Theme);
             }
-            ConfigHelper.Instance.SetWindowDefaultStyle(
-                null
-            );
-            ConfigHelper.Instance.SetNavigationWindowDefaultStyle(
-                null
-            );
-            
+            ConfigHelper.Instance.SetWindowDefaultStyle(null);
+            ConfigHelper.Instance.SetNavigationWindowDefaultStyle(null);
         }
 
         /// <summary>
@@ -73,8 +68,8 @@ namespace Downloader
             // ConfigData.Configs.
             ConfigData.Init();
 
-            var iRegionManager = Container.Resolve<RegionManager>();
-            iRegionManager.RegisterViewWithRegion(RegionNames.ContentRegion, typeof(PanelMain));
+            var regionManager = Container.Resolve<RegionManager>();
+            regionManager.RegisterViewWithRegion(RegionNames.ContentRegion, typeof(PanelMain));
         }
 
         protected override void ConfigureModuleCatalog(IModuleCatalog moduleCatalog)
