@@ -132,12 +132,10 @@ namespace Downloader.ViewModels
         /// </summary>
         void OnDoCommand()
         {
-            ThreadPool.QueueUserWorkItem(
-                new WaitCallback(DoTask)
-            );
+            ThreadPool.QueueUserWorkItem(DoTask);
         }
 
-        void DoTask(object command)
+        void DoTask(object state)
         {
             // _isActionDo rejects a second run while one is active; it is checked and set in one
             // step. Every early return clears it, and so does the end of the loop.
@@ -164,7 +162,7 @@ namespace Downloader.ViewModels
 
             // Path can list several remote files. For example, "/home/a/x.csv,/home/b/y.csv" gives
             // two downloads, each with its own save dialog. Items are used untrimmed.
-            string[] paths  = Path.Split(",");
+            string[] paths = Path.Split(",");
             foreach (var item in paths)
             {
                 DateTime start = DateTime.Now;

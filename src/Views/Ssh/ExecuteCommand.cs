@@ -13,8 +13,7 @@ namespace Downloader.Views.Ssh
             try
             {
                 using SshCommand cmd = client.CreateCommand(command);
-                string result = cmd.Execute();
-                return result;
+                return cmd.Execute();
             }
             catch
             {
